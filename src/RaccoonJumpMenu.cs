@@ -1,0 +1,31 @@
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// Plays the wash animation on tap, then returns to idle.
+/// </summary>
+public class RaccoonJumpMenu : MonoBehaviour
+{
+    /// <summary>
+    /// Static, so a tap is ignored until the wash animation finishes, across every instance.
+    /// </summary>
+    public static bool isPressed = false;
+    string[] soundsNames = { "kid1", "kid2", "kid3" };
+
+    void OnMouseDown()
+    {
+        if (isPressed) return;
+        isPressed = true;
+        GetComponent<Spine.Unity.SkeletonAnimation>().AnimationName = "wash";
+        Sound.Instance.FPlaySound("laugh1");
+        // The wait equals the wash clip length so idle starts as it ends.
+        float d = GetComponent<Spine.Unity.SkeletonAnimation>().SkeletonDataAsset.GetSkeletonData(true).FindAnimation("wash").duration;
+        StartCoroutine(PlayIdleAnimation(d));
+    }
+    IEnumerator PlayIdleAnimation( float d)
+    {
+        yield return new WaitForSeconds(d);
+        GetComponent<Spine.Unity.SkeletonAnimation>().AnimationName = "idle";
+        isPressed = false;
+    }
+}
