@@ -57,3 +57,13 @@ public class DressModel
         this.dressName = dressName;
     }
 }
+
+/// <summary>
+/// The wardrobe columns; the name is also the sprite folder, clothes/&lt;type&gt;/.
+/// </summary>
+public enum DressType
+{
+    Hair,
+    Dress,
+    Boots
+}

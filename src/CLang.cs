@@ -92,3 +92,12 @@ public class CLang : MonoBehaviour {
 }
 	
 }
+
+/// <summary>
+/// The name is the voice folder, speak/&lt;Lang&gt;/.
+/// </summary>
+public enum Lang
+{
+    Eng,
+    Rus
+}

@@ -37,3 +37,10 @@ public class GameWindow
         ui.SetActive(false);
     }
 }
+
+public enum WindowType
+{
+    Deck = 0,
+    Garderob = 1,
+    Shop = 2
+}
