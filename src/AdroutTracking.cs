@@ -131,7 +131,11 @@ public class AdroutTracking : MonoBehaviour
            
             language = LanguageMap.GetIsoLang(Application.systemLanguage);
             platform = GetPlatform();
-            StartCoroutine(SendInstallEventToAdrout());
+            Application.RequestAdvertisingIdentifierAsync((advertisingId, trackingEnabled, error) =>
+            {
+                IDFA = advertisingId;
+                StartCoroutine(SendInstallEventToAdrout());
+            });
         }
     }
 }

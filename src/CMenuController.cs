@@ -35,9 +35,6 @@ public class CMenuController : MonoBehaviour
         mcShop = GameObject.Find("Scripts").GetComponent<CSHop>();
         mcSaveData.LoadData();
         mcLearn = GameObject.Find("Scripts").GetComponent<CLearn>();
-        // The learning key is written as 0 and read back on the next line, so isLearn comes out
-        // true on every menu load.
-        CDataMenu.f_SetKey(CDataMenu.k_learningl, 0);
         CDataMenu.isLearn = CDataMenu.f_GetKey(CDataMenu.k_learningl) == 0 ? true : false;
     }
 
@@ -125,12 +122,6 @@ public class CMenuController : MonoBehaviour
         if (CLearn.Instance.learnStep != 1 && !C_SaveData.instance.IsLearnt && curentWindow.windowType == WindowType.Garderob ) { return; }
         else if (curentWindow.windowType == WindowType.Garderob && !C_SaveData.instance.IsLearnt && indexScene == 0) { return; }
 
-        // Together with the call inside fWindowSwitcher, a non-shop switch requests the fullscreen
-        // ad twice.
-        if(indexScene != 2)
-        {
-            ManagerGoogle.Instance.ShowFullscreenBanner();
-        }
         fWindowSwitcher(indexScene);
     }
 
