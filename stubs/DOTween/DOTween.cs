@@ -66,7 +66,7 @@ namespace DG.Tweening
                 if (t.loops >= 0 && ++t.done >= t.loops)
                 {
                     tweens.Remove(t);
-                    try { t.onComplete?.Invoke(); } catch (Exception e) { Console.WriteLine("Exception: " + e); }
+                    try { t.onComplete?.Invoke(); } catch (Exception e) { Engine.Report(e); }
                 }
                 else if (t.loops < 0) t.done++;
             }

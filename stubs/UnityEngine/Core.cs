@@ -335,6 +335,7 @@ namespace UnityEngine
             return true;
         }
 
+        /// <summary>The enabled scripts of active objects, each checked again when its turn comes.</summary>
         static IEnumerable<MonoBehaviour> Running() => scene.Where(g => g.activeInHierarchy)
             .SelectMany(g => g.GetComponents<MonoBehaviour>()).Where(m => m.enabled).ToList()
             .Where(m => !m.destroyed && m.gameObject.activeInHierarchy);
