@@ -53,6 +53,10 @@ static class Scenes
         return part;
     }
 
+    /// <summary>Ten hidden mud spots, one for each hit that fills the gauge.</summary>
+    static GameObject[] MudSpots(string name, GameObject parent)
+        => Enumerable.Range(0, 10).Select(i => Obj(name + i, parent, 0, 0).Add<SpriteRenderer>(r => r.enabled = false).gameObject).ToArray();
+
     static void ShopItem(CDataMenu data, GameObject parent, string pack, int price)
     {
         GameObject item = UI(parent.name + "Item" + parent.transform.childCount, parent, 200 * parent.transform.childCount, 0);
@@ -150,8 +154,7 @@ static class Scenes
         GameObject body = Obj("Body", player, 0, 0);
         body.Add<SkinnedMeshRenderer>();
         body.Add<Layer>();
-        GameObject[] spots = Enumerable.Range(0, 10).Select(i => Obj("Spot" + i, player, 0, 0)).ToArray();
-        foreach (GameObject spot in spots) spot.Add<SpriteRenderer>(r => r.enabled = false);
+        GameObject[] spots = MudSpots("Spot", player);
         Image gauge = UI("Gauge", canvas, 0, 300).Add<Image>(i => i.fillAmount = 0);
         CMuddy muddy = player.Add<CMuddy>(m => { m.Spots = spots; m.msImage = gauge; });
         Obj("JumpArea", null, 0, 0).Add<CJump>().gameObject.Add<BoxCollider>(b => b.size = new Vector3(12.8f, 7.2f, 1));
@@ -188,8 +191,7 @@ static class Scenes
             g.mcMuddy = muddy;
             g.butImageNext = new[] { new Sprite("nextWardrobe"), new Sprite("nextBathroom") };
         });
-        gameOver.Add<GameOverMuddyInit>(g => g.Muddies = Enumerable.Range(0, 10).Select(i => Obj("Muddy" + i, gameOver, 0, 0)).ToArray());
-        foreach (GameObject m in gameOver.GetComponent<GameOverMuddyInit>().Muddies) m.Add<SpriteRenderer>(r => r.enabled = false);
+        gameOver.Add<GameOverMuddyInit>(g => g.Muddies = MudSpots("Muddy", gameOver));
         scripts.Add<CPlayGroundController>(c => { c.msStarCount = UI("StarCount", canvas, -500, 300).Add<Text>(); c.gameOverPanel = gameOver; });
 
         GameObject panel = UI("PausePanel", canvas);
