@@ -130,7 +130,7 @@ static class Scenes
             l.MlLearnSteps = new[] { shopButton, starDress.transform.GetChild(0).Find("Button").gameObject, closeShop, dressTip, playButton }
                 .Select((g, i) => new LearnStep { pos = Rect(g), index = i }).ToList();
         });
-        scripts.Add<CSHop>(s => s.MsText = UI("ShopStars", shopUI, -500, 300).Add<Text>());
+        scripts.Add<CSHop>(s => s.MsText = starText);
         scripts.Add<CLang>(l => { l.msLangImage = UI("LangFlag", canvas, 500, 300).Add<Image>(); l.langFlag = new[] { new Sprite("flagEng"), new Sprite("flagRus") }; });
         scripts.Add<DressingAppModel>();
         var windows = new List<GameWindow>

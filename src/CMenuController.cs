@@ -108,7 +108,7 @@ public class CMenuController : MonoBehaviour
         }
 
         // The shop window is the only one that skips the fullscreen ad here.
-        if (curentWindow.windowType != WindowType.Shop)
+        if (windowtype != (int)WindowType.Shop)
         {
             ManagerGoogle.Instance.ShowFullscreenBanner();
         }

@@ -23,7 +23,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job02_WindowsSwitchWithTheBannerMovedAndOneInterstitialEach()
+    public void Job02_WindowsSwitchWithTheBannerMovedAndOneInterstitialEachButTheShop()
     {
         using var game = new Game(Game.Learnt());
         game.Do("wait 0.5");
@@ -32,7 +32,7 @@ public class MenuTests
         Assert.Contains("Top_Centered", toWardrobe);
         Assert.True(game.Active("GarderobView"));
         Assert.False(game.Active("DeckView"));
-        Assert.Equal(1, Game.Count(game.Do("Scripts fSwitchScene 2"), "interstitial shown"));
+        Assert.DoesNotContain("interstitial shown", game.Do("Scripts fSwitchScene 2"));
         Assert.True(game.Active("ShopUI"));
         Assert.True(game.Active("GarderobView"));
         game.Do("Scripts fCloseShop");
@@ -120,14 +120,14 @@ public class MenuTests
         game.Do(Game.Tutorial[..4]);
         string bought = game.Do("Scripts FBueItemStar 0");
         Assert.Contains("Analytics: GameOver dres sell=2", bought);
-        Assert.Contains("text \"0\"", game.Show("ShopStars"));
+        Assert.Contains("text \"0\"", game.Show("StarText"));
         Assert.False(game.Active("StarDressItem0/Button"));
         Assert.True(game.Active("StarDressItem0/Bought"));
         foreach (string column in new[] { "HairColumn", "DressColumn", "BootsColumn" })
             Assert.Contains("image clothes/", game.Show(column + "/GarderobItem(Clone)#3"));
         Assert.Contains("sound sound/tapNo", game.Do("Scripts FBueItemStar 1"));
         Assert.True(game.Active("StarDressItem1/Button"));
-        Assert.Contains("text \"0\"", game.Show("ShopStars"));
+        Assert.Contains("text \"0\"", game.Show("StarText"));
         game.Do("wait 1.2", "Scripts fCloseShop");
         Assert.Contains("\\u0022name\\u0022:\\u00222\\u0022,\\u0022isElementBuy\\u0022:true", game.Prefs);
     }
