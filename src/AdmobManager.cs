@@ -1,3 +1,5 @@
+using System.Collections;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -100,6 +102,11 @@ public class AdmobManager : MonoBehaviour {
     /// Passed by ref to AdmobAdAgent.RetainGameObject, so it is shared by every manager instance.
     /// </summary>
     static bool _instanceFound = false;
+
+    /// <summary>
+    /// The AudioSources that the shown interstitial muted, to be enabled again when it closes.
+    /// </summary>
+    AudioSource[] mutedAudios = new AudioSource[0];
 
     #endregion
 
@@ -328,9 +335,9 @@ public class AdmobManager : MonoBehaviour {
         if (debug)
             print(GetType() + " - OnReceiveAd() Fired.");
 
-        // isBannerLoading is not cleared here, so LoadBanner will not request another banner while
-        // this one is ready.
+        // While this banner is ready LoadBanner requests no other; DestroyBanner clears it.
         isBannerReady = true;
+        isBannerLoading = false;
 
         // Show Ad immediately if flag is set
         if (showIfBannerReady) {
@@ -347,10 +354,9 @@ public class AdmobManager : MonoBehaviour {
 
         isBannerLoading = false;
 
-        // Retries at once with no delay or limit while ads are enabled, keeping any pending show
-        // request.
+        // Retries after a pause while ads are enabled, keeping any pending show request.
         if (!isAdvertsDisabled)
-            LoadBanner(showIfBannerReady);
+            StartCoroutine(RetryLoad(() => LoadBanner(showIfBannerReady)));
     }
 
     private void OnAdShown()
@@ -399,8 +405,18 @@ public class AdmobManager : MonoBehaviour {
             print(GetType() + " - OnFailedToReceiveAdInterstitial() Fired. Error: " + error);
 
 		isInterstitialLoading = false;
-		// Retries at once on every failure; unlike the banner path this ignores isAdvertsDisabled.
-		LoadInterstitial(showIfInterstitialReady);
+		// Retries after a pause, like the banner path, unless ads were turned off meanwhile.
+		StartCoroutine(RetryLoad(() => LoadInterstitial(showIfInterstitialReady)));
+    }
+
+    /// <summary>
+    /// Waits before a failed load is sent again, so a missing network does not loop requests.
+    /// </summary>
+    IEnumerator RetryLoad(System.Action load)
+    {
+        yield return new WaitForSeconds(10F);
+        if (!isAdvertsDisabled)
+            load();
     }
 
     private void OnPresentScreenInterstitial() 
@@ -408,10 +424,10 @@ public class AdmobManager : MonoBehaviour {
         if (debug)
             print(GetType() + " - OnPresentScreenInterstitial() Fired.");
 
-        // Mutes every AudioSource and freezes game time while the full-screen ad covers the game;
-        // OnDismissScreenInterstitial undoes both.
-        AudioSource[] audios = GameObject.FindObjectsOfType<AudioSource>();
-        foreach (AudioSource aus in audios) {
+        // Mutes every enabled AudioSource and freezes game time while the full-screen ad covers
+        // the game; OnDismissScreenInterstitial undoes both.
+        mutedAudios = GameObject.FindObjectsOfType<AudioSource>().Where(aus => aus.enabled).ToArray();
+        foreach (AudioSource aus in mutedAudios) {
 
             aus.enabled = false;
         }
@@ -430,10 +446,10 @@ public class AdmobManager : MonoBehaviour {
 
         isInterstitialVisible = false;
 
-        AudioSource[] audios = GameObject.FindObjectsOfType<AudioSource>();
-        foreach (AudioSource aus in audios) {
+        // Those of a scene unloaded meanwhile are gone.
+        foreach (AudioSource aus in mutedAudios) {
 
-            aus.enabled = true;
+            if (aus) aus.enabled = true;
         }
 
         // Resets timeScale to 1, not to the value it had before the ad.

@@ -36,7 +36,7 @@ public class AdroutTracking : MonoBehaviour
         {
             string urlStr = string.Format(urlTemplate, ApplicationId, IDFA, platform, language);
             print("urlStr=" + urlStr);
-            WWW www = new WWW(urlStr);
+            using WWW www = new WWW(urlStr);
             yield return www;
             if (!string.IsNullOrEmpty(www.error))
             {

@@ -37,7 +37,7 @@ public class CGarderob : MonoBehaviour {
                         GOCenter = GOToDrag.transform.position;
                         // Offset keeps the grab point under the finger so the panel does not jump
                         // to the touch.
-                        TouchPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+                        TouchPos = Camera.main.ScreenToWorldPoint(touch.position);
                         Offset = TouchPos - GOCenter;
 
                             DraggingMode = true;

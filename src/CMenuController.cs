@@ -40,8 +40,6 @@ public class CMenuController : MonoBehaviour
 
     void Start()
     {
-        // Runs before anything else in Start because it reads IsFirstStart, which the first-start
-        // branch below clears.
         AppConfig();
         curentWindow.fOpen(null);
         ManagerGoogle.Instance.ShowSmallBanner();
@@ -191,14 +189,12 @@ public class CMenuController : MonoBehaviour
     }
 
     /// <summary>
-    /// Keeps the app running in the background and the screen awake, set only on first start.
+    /// Keeps the app running in the background and the screen awake; the engine keeps neither
+    /// across launches, so it is set on every start.
     /// </summary>
     void AppConfig()
     {
-        if (C_SaveData.instance.IsFirstStart)
-        {
-            Application.runInBackground = true;
-            Screen.sleepTimeout = SleepTimeout.NeverSleep;
-        }
+        Application.runInBackground = true;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
     }
 }

@@ -32,9 +32,8 @@ public class CMuddy : MonoBehaviour
         int index = indexes[counter];
         Spots[index].GetComponent<SpriteRenderer>().enabled = true;
         counter++;
-        // The fill tweens from the value at call time, so overlapping hits within 1 s can add less
-        // than 0.1 each.
-        msImage.DOFillAmount(msImage.fillAmount + 0.1f, 1f).OnComplete(()=> {
+        // The fill tweens to 0.1 per hit so far, so overlapping hits within 1 s lose nothing.
+        msImage.DOFillAmount(counter * 0.1f, 1f).OnComplete(()=> {
             if(msImage.fillAmount >= 1)
             {
                 print("victory");

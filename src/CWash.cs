@@ -87,6 +87,7 @@ public class CWash : MonoBehaviour {
         print("false brush");
         isBrush = false;
         isCleaning = false;
+        time = Time.time;
         FMoveBAck();
     }
 

@@ -28,4 +28,12 @@ public class RaccoonJumpMenu : MonoBehaviour
         GetComponent<Spine.Unity.SkeletonAnimation>().AnimationName = "idle";
         isPressed = false;
     }
+
+    /// <summary>
+    /// Disabling stops the wait above, so the flag is cleared here too.
+    /// </summary>
+    void OnDisable()
+    {
+        isPressed = false;
+    }
 }

@@ -42,6 +42,7 @@ public class MenuTests
         Assert.Contains("banner moved to Bottom_Centered", toDeck);
         Assert.Contains("Player animation idle", toDeck);
         Assert.True(game.Active("DeckView"));
+        Assert.Contains("banner shown", game.Do("AdmobManager DestroyBanner", "AdmobManager LoadBanner true", "wait 0.1"));
     }
 
     [Fact]

@@ -24,7 +24,9 @@ public class PlayTests
     {
         using Game game = ToRun();
         Assert.NotNull(game.Position("Piece(Clone)#50"));
-        game.Do("wait 3");
+        game.Do("Player FSetMuddy", "Player FSetMuddy", "wait 1.2");
+        Assert.Contains("fill 0.20", game.Show("Gauge"));
+        game.Do("wait 1.8");
         float x = game.Position("Puddle(Clone)")[0];
         game.Do("wait 1");
         Assert.InRange(x - game.Position("Puddle(Clone)")[0], 3f, 3.2f);
@@ -36,8 +38,8 @@ public class PlayTests
         game.Do("wait 0.5");
         Assert.Equal(-2f, game.Position("Player")[1], 2);
         game.Do("wait 12");
-        Assert.DoesNotContain("fill 0.00", game.Show("Gauge"));
-        Assert.Contains(Enumerable.Range(0, 10), i => game.Show("Player/Spot" + i).Contains("sprite shown"));
+        Assert.DoesNotContain("fill 0.20", game.Show("Gauge"));
+        Assert.True(Enumerable.Range(0, 10).Count(i => game.Show("Player/Spot" + i).Contains("sprite shown")) > 2);
     }
 
     [Fact]
@@ -113,11 +115,12 @@ public class PlayTests
     public void Job15_BrushingFiveMudPatchesOpensPlayBackToTheWardrobe()
     {
         using Game game = ToBathroom();
+        string brushed = game.Do("wait 2.5", "drag Brush 560 460");
+        Assert.DoesNotContain("isSad=True", game.Show("Player"));
         game.Do("wait 5.5");
         Assert.Contains("isSad=True", game.Show("Player"));
         Assert.True(game.Active("Finger"));
-        string brushed = "";
-        foreach (string spot in new[] { "560 460", "720 460", "640 360", "560 260", "720 260" })
+        foreach (string spot in new[] { "720 460", "640 360", "560 260", "720 260" })
             brushed += game.Do("drag Brush " + spot, "wait 0.6");
         Assert.Equal(5, Game.Count(brushed, "IS ENDIng"));
         Assert.Contains("Laugh plays sound/laugh", brushed);

@@ -143,9 +143,10 @@ namespace UnityEngine
     }
 
     /// <summary>A real HTTP GET (honouring http_proxy); the answer is in before the constructor returns.</summary>
-    public class WWW
+    public class WWW : IDisposable
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+        HttpResponseMessage response;
         public string text { get; } = "";
         public string error { get; }
         public bool isDone => true;
@@ -154,12 +155,14 @@ namespace UnityEngine
         {
             try
             {
-                HttpResponseMessage response = client.GetAsync(url).GetAwaiter().GetResult();
+                response = client.GetAsync(url).GetAwaiter().GetResult();
                 text = response.Content.ReadAsStringAsync().GetAwaiter().GetResult();
                 if (!response.IsSuccessStatusCode) error = (int)response.StatusCode + " " + response.ReasonPhrase;
             }
             catch (Exception e) { error = e.Message; }
         }
+
+        public void Dispose() => response?.Dispose();
     }
 
     public static class JsonUtility
