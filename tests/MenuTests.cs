@@ -4,7 +4,7 @@ using Xunit;
 public class MenuTests
 {
     [Fact]
-    public void Job01_FirstStartOpensTheDeckWithOneStarInTheSystemLanguageAndKeepsIt()
+    public void FirstStartOpensTheDeckWithOneStarInTheSystemLanguageAndKeepsIt()
     {
         string folder;
         using (var game = new Game(lang: "ru_RU.UTF-8"))
@@ -23,7 +23,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job02_WindowsSwitchWithTheBannerMovedAndOneInterstitialEachButTheShop()
+    public void WindowsSwitchWithTheBannerMovedAndOneInterstitialEachButTheShop()
     {
         using var game = new Game(Game.Learnt());
         game.Do("wait 0.5");
@@ -46,7 +46,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job03_LanguageSwitchChangesFlagAndVoiceFolderAndIsKept()
+    public void LanguageSwitchChangesFlagAndVoiceFolderAndIsKept()
     {
         string folder;
         using (var game = new Game())
@@ -65,7 +65,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job04_TutorialStepsGateTheWindowsAndEndOnPlay()
+    public void TutorialStepsGateTheWindowsAndEndOnPlay()
     {
         using var game = new Game();
         Assert.Contains("Start Learn", game.Do("Scripts FPlayGame", "Scripts fSwitchScene 1", "wait 1.2"));
@@ -84,7 +84,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job05_WardrobeColumnsTabsDoorAndTouchScroll()
+    public void WardrobeColumnsTabsDoorAndTouchScroll()
     {
         using var game = new Game(Game.Learnt());
         game.Do("Scripts fSwitchScene 1", "wait 0.6");
@@ -102,7 +102,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job06_TappedClothesDressTheRaccoonAndAreWornInTheRun()
+    public void TappedClothesDressTheRaccoonAndAreWornInTheRun()
     {
         using var game = new Game(Game.Learnt());
         game.Do("Scripts fSwitchScene 1", "tap HairColumn/GarderobItem(Clone)#3", "Scripts SwetchGarderobType 1", "wait 1", "tap DressColumn/GarderobItem(Clone)#2");
@@ -115,7 +115,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job07_StarShopBuysWithEnoughStarsRefusesWithTooFewAndSavesOnClose()
+    public void StarShopBuysWithEnoughStarsRefusesWithTooFewAndSavesOnClose()
     {
         using var game = new Game();
         game.Do(Game.Tutorial[..4]);
@@ -134,7 +134,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job07_CatalogsSwitchOnceTheTutorialIsDone()
+    public void CatalogsSwitchOnceTheTutorialIsDone()
     {
         using var game = new Game(Game.Learnt());
         game.Do("Scripts fSwitchScene 1", "Scripts fSwitchScene 2", "Scripts FOpenShopCatalog 0");
@@ -145,7 +145,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job08_UnpaidMoneyShopNoAdsAndRestoreGrantNothing()
+    public void UnpaidMoneyShopNoAdsAndRestoreGrantNothing()
     {
         using var game = new Game(Game.Learnt());
         game.Do("Scripts fSwitchScene 1", "Scripts fSwitchScene 2", "Scripts FOpenShopCatalog 0");
@@ -159,7 +159,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job09_BoughtPacksStarsAndLanguageSurviveARestart()
+    public void BoughtPacksStarsAndLanguageSurviveARestart()
     {
         string folder = Game.Learnt();
         using (var game = new Game(folder))
@@ -178,7 +178,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job10_TappedMenuRaccoonWashesLaughsThenIdlesAndRateOpensTheStore()
+    public void TappedMenuRaccoonWashesLaughsThenIdlesAndRateOpensTheStore()
     {
         using var game = new Game();
         string tapped = game.Do("tap Player");
@@ -190,7 +190,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job11_PlayStartsTheRunScene()
+    public void PlayStartsTheRunScene()
     {
         using var game = new Game(Game.Learnt());
         string play = game.Do("Scripts fSwitchScene 1", "Scripts FPlayGame");

@@ -20,7 +20,7 @@ public class PlayTests
     }
 
     [Fact]
-    public void Job12_LaneAndPuddlesMoveTapJumpsOnceAndPuddlesMuddy()
+    public void LaneAndPuddlesMoveTapJumpsOnceAndPuddlesMuddy()
     {
         using Game game = ToRun();
         Assert.NotNull(game.Position("Piece(Clone)#50"));
@@ -43,7 +43,7 @@ public class PlayTests
     }
 
     [Fact]
-    public void Job12_JumpedPuddlesMakeTheRaccoonSmileAndLeaveNoMud()
+    public void JumpedPuddlesMakeTheRaccoonSmileAndLeaveNoMud()
     {
         using Game game = ToRun();
         string run = game.Run(0);
@@ -52,7 +52,7 @@ public class PlayTests
     }
 
     [Fact]
-    public void Job13_PauseStopsTheLaneResumeGoesOnRestartAndBackReload()
+    public void PauseStopsTheLaneResumeGoesOnRestartAndBackReload()
     {
         using Game game = ToRun();
         game.Do("wait 3", "Scripts FPausaOn", "wait 0.5");
@@ -75,7 +75,7 @@ public class PlayTests
     }
 
     [Fact]
-    public void Job14_ThreeStarsForNoMudGoBackToTheWardrobe()
+    public void ThreeStarsForNoMudGoBackToTheWardrobe()
     {
         using Game game = ToRun();
         string run = game.Run(0) + game.Do("wait 3");
@@ -87,7 +87,7 @@ public class PlayTests
     }
 
     [Fact]
-    public void Job14_Job20_MudEndsTheRunWithOneStarThenTheBathroomEachWithItsEvent()
+    public void MudEndsTheRunWithOneStarThenTheBathroomEachWithItsEvent()
     {
         using Game game = ToRun();
         string run = game.Do("wait 65");
@@ -112,7 +112,7 @@ public class PlayTests
     }
 
     [Fact]
-    public void Job15_BrushingFiveMudPatchesOpensPlayBackToTheWardrobe()
+    public void BrushingFiveMudPatchesOpensPlayBackToTheWardrobe()
     {
         using Game game = ToBathroom();
         string brushed = game.Do("wait 2.5", "drag Brush 560 460");
@@ -132,7 +132,7 @@ public class PlayTests
     }
 
     [Fact]
-    public void Job16_BubblesRiseFromAPoolOfFifteenAndPopOnTap()
+    public void BubblesRiseFromAPoolOfFifteenAndPopOnTap()
     {
         using Game game = ToBathroom();
         Assert.Contains("not found", game.Show("Bubble(Clone)#16"));
@@ -147,7 +147,7 @@ public class PlayTests
     }
 
     [Fact]
-    public void Job17_WashBrushDarkensOnDirtAndCleansAtTheWashPoint()
+    public void WashBrushDarkensOnDirtAndCleansAtTheWashPoint()
     {
         using Game game = ToBathroom();
         game.Do("drag WashBrush 140 560");

@@ -12,7 +12,7 @@ public class ServiceTests
 {
     /// <summary>The billing stand-in pays only on this test's own call, so the game runs inside this process.</summary>
     [Fact]
-    public void Job08_Job18_PaidPurchasesGrantAndAdsStayOffAfterARestart()
+    public void PaidPurchasesGrantAndAdsStayOffAfterARestart()
     {
         string folder = Game.Learnt();
         StandInBilling.PayForTest("noads", "4");
@@ -51,7 +51,7 @@ public class ServiceTests
     }
 
     [Fact]
-    public void Job19_InstallReportGoesOnceWithTheAdvertisingIdAndItsIdsAreSaved()
+    public void InstallReportGoesOnceWithTheAdvertisingIdAndItsIdsAreSaved()
     {
         TcpListener server = AdroutServer.Start(0);
         string proxy = "http://localhost:" + ((IPEndPoint)server.LocalEndpoint).Port;
@@ -77,7 +77,7 @@ public class ServiceTests
     }
 
     [Fact]
-    public void Job19_WithoutTheServerThreeAttemptsFailAndTheNextStartTriesAgain()
+    public void WithoutTheServerThreeAttemptsFailAndTheNextStartTriesAgain()
     {
         string folder;
         using (var game = new Game())
