@@ -35,7 +35,7 @@ public class CMenuController : MonoBehaviour
         mcShop = GameObject.Find("Scripts").GetComponent<CSHop>();
         mcSaveData.LoadData();
         mcLearn = GameObject.Find("Scripts").GetComponent<CLearn>();
-        CDataMenu.isLearn = CDataMenu.f_GetKey(CDataMenu.k_learningl) == 0 ? true : false;
+        CDataMenu.isLearn = CDataMenu.f_GetKey(CDataMenu.k_learningl) == 0;
     }
 
     void Start()

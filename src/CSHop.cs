@@ -62,15 +62,12 @@ public class CSHop : MonoBehaviour
     public void AddIttem(string name)
     {
         ShopItem shopItem = McDataMenu.MlShopItemStance.First(item => item.itemStance.name == name);
-        // Equals is reference equality unless ShopItem overrides it, so this finds the entry found
-        // above.
-        int index = McDataMenu.MlShopItemStance.FindIndex(e => e.Equals(shopItem));
         int rnd = Random.Range(0, 2);
         Sound.Instance.PlayVoise(rnd == 0 ? "08" : "09");
-        McDataMenu.MlShopItemStance[index].McCShopItem.FBuy();
-        McDataMenu.MlShopItemStance[index].itemStance.isElementBuy = true;
+        shopItem.McCShopItem.FBuy();
+        shopItem.itemStance.isElementBuy = true;
         MsText.text = CDataMenu.starCount.ToString();
-        mcDressController.FAddNewItemsToWard(McDataMenu.MlShopItemStance[index].itemStance.name);
+        mcDressController.FAddNewItemsToWard(shopItem.itemStance.name);
     }
 
 

@@ -51,12 +51,12 @@ public class C_WashBrush : MonoBehaviour
         if(other.CompareTag("dirty") && !isWashing)
         {
             f_SetDirty();
-            other.GetComponent<Collider>().gameObject.GetComponent<SpriteRenderer>().color -= c * Time.deltaTime;
-            if(other.GetComponent<Collider>().gameObject.GetComponent<SpriteRenderer>().color.a <= 0)
+            other.GetComponent<SpriteRenderer>().color -= c * Time.deltaTime;
+            if(other.GetComponent<SpriteRenderer>().color.a <= 0)
             {
                 // Turning off the collider stops further trigger calls once the dirt is fully
                 // transparent.
-                other.GetComponent<Collider>().gameObject.GetComponent<BoxCollider>().enabled = false;
+                other.GetComponent<BoxCollider>().enabled = false;
             }
         }
     }
@@ -66,10 +66,10 @@ public class C_WashBrush : MonoBehaviour
         if (other.CompareTag("dirty") && !isWashing)
         {
             f_SetDirty();
-            other.GetComponent<Collider>().gameObject.GetComponent<SpriteRenderer>().color -= c * Time.deltaTime;
-            if (other.GetComponent<Collider>().gameObject.GetComponent<SpriteRenderer>().color.a <= 0)
+            other.GetComponent<SpriteRenderer>().color -= c * Time.deltaTime;
+            if (other.GetComponent<SpriteRenderer>().color.a <= 0)
             {
-                other.GetComponent<Collider>().gameObject.GetComponent<BoxCollider>().enabled = false;
+                other.GetComponent<BoxCollider>().enabled = false;
             }
         }
     }

@@ -14,7 +14,7 @@ public class ObjectSortingLayer : MonoBehaviour
     {
         Renderer renderer = trans.GetComponent<Renderer>();
 
-        if ((bool)renderer)
+        if (renderer)
         {            
             renderer.sortingLayerName = "player";
         }
