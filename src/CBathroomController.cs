@@ -60,9 +60,8 @@ public class CBathroomController : MonoBehaviour {
     {
         msPlay.gameObject.SetActive(true);
         msPlay.DOScale(Vector3.one, 1f);
-        // Read by CMenuController, which shows only the name; the value 1 is set once washing is
-        // done.
-        CMenuController.scene = 1;
+        // Makes the menu reopen the wardrobe once washing is done.
+        CMenuController.scene = (int)WindowType.Garderob;
     }
 
     public void BackToDressing()
@@ -90,7 +89,7 @@ public class CBathroomController : MonoBehaviour {
     }
     void FCreateBubble()
     {
-        for (int i = 0; i < 15; i++)
+        for (int i = 0; i < bubblePoll.Length; i++)
         {
             bubblePoll[i] = Instantiate(prefabBuble, bubblestart.position, Quaternion.identity) as GameObject;
         }

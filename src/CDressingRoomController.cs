@@ -36,7 +36,7 @@ public class CDressingRoomController : MonoBehaviour
     }
 	public void FStart()
 	{
-        CDataMenu.starCount = CDataMenu.f_GetKey("score");
+        CDataMenu.starCount = CDataMenu.f_GetKey(CDataMenu.k_star);
         msStar.text = CDataMenu.starCount.ToString();
 	}
 

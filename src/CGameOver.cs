@@ -73,13 +73,13 @@ public class CGameOver : MonoBehaviour {
             });
             i++;
         }
-        // 3 stars returns to the menu window 1; fewer reload scene 2.
+        // 3 stars return to the menu's wardrobe; fewer load scene 2, the bathroom.
         if (indexStar == 3)
         {
             print("3 stars");
             buttonImage.sprite = butImageNext[0];
             Sound.Instance.PlayVoise("16");
-            CMenuController.scene = 1;
+            CMenuController.scene = (int)WindowType.Garderob;
             loadlevel = 0;
         }
         else

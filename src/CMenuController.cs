@@ -43,9 +43,9 @@ public class CMenuController : MonoBehaviour
         AppConfig();
         curentWindow.fOpen(null);
         ManagerGoogle.Instance.ShowSmallBanner();
-        // 0 leaves the default window open; any other value was set by the play scene to return to
-        // a specific window.
-        if(scene != 0)
+        // Deck leaves the default window open; any other value was set by the play scene to return
+        // to a specific window.
+        if(scene != (int)WindowType.Deck)
         {
             fSwitchScene(scene);
         }
@@ -56,7 +56,7 @@ public class CMenuController : MonoBehaviour
         if (mcSaveData.IsFirstStart)
         {
             // Only on first start, so an existing score is never reset.
-            CDataMenu.f_SetKey("score", 1);
+            CDataMenu.f_SetKey(CDataMenu.k_star, 1);
             GetComponent<CLang>().FStart();
             mcSaveData.IsFirstStart = false;
         }
@@ -116,9 +116,9 @@ public class CMenuController : MonoBehaviour
     {
         print(CLearn.Instance.learnStep);
         // While the tutorial is unfinished, leaving the wardrobe is blocked except at step 1, and
-        // going to window 0 from the wardrobe is always blocked.
+        // going to the Deck from the wardrobe is always blocked.
         if (CLearn.Instance.learnStep != 1 && !C_SaveData.instance.IsLearnt && curentWindow.windowType == WindowType.Garderob ) { return; }
-        else if (curentWindow.windowType == WindowType.Garderob && !C_SaveData.instance.IsLearnt && indexScene == 0) { return; }
+        else if (curentWindow.windowType == WindowType.Garderob && !C_SaveData.instance.IsLearnt && indexScene == (int)WindowType.Deck) { return; }
 
         fWindowSwitcher(indexScene);
     }

@@ -77,8 +77,8 @@ public class CPause : MonoBehaviour
     {
         UnityAnalyticsManager.CustomEvent("backtoMenu", null);
         Sound.Instance.FPlaySound("tap");
-        // Makes the menu reopen window 1 instead of the default.
-        CMenuController.scene = 1;
+        // Makes the menu reopen the wardrobe instead of the default.
+        CMenuController.scene = (int)WindowType.Garderob;
         ManagerGoogle.Instance.ShowFullscreenBanner();
         SceneManager.LoadScene(0);
     }
