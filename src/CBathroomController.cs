@@ -16,7 +16,7 @@ public class CBathroomController : MonoBehaviour {
     /// Fixed pool of 15 bubbles created once in Start; FGenerateBubbles only reuses free ones, so
     /// at most 15 are ever on screen.
     /// </summary>
-    private GameObject[] bubblePoll = new GameObject[15];
+    private GameObject[] bubblePool = new GameObject[15];
     public Sprite[] bubbles;
     public GameObject prefabBuble;
     private float mTime;
@@ -77,11 +77,11 @@ public class CBathroomController : MonoBehaviour {
         if(mTime + 0.7f < Time.time)
         {
             mTime = Time.time;
-            for (int i = 0; i < bubblePoll.Length; i++)
+            for (int i = 0; i < bubblePool.Length; i++)
             {
-                if (bubblePoll[i].GetComponent<CBubble>().isFree)
+                if (bubblePool[i].GetComponent<CBubble>().isFree)
                 {
-                    bubblePoll[i].GetComponent<CBubble>().FStart();
+                    bubblePool[i].GetComponent<CBubble>().FStart();
                     break;
                 }
             }
@@ -89,10 +89,10 @@ public class CBathroomController : MonoBehaviour {
     }
     void FCreateBubble()
     {
-        for (int i = 0; i < bubblePoll.Length; i++)
+        for (int i = 0; i < bubblePool.Length; i++)
         {
-            bubblePoll[i] = Instantiate(prefabBuble, bubblestart.position, Quaternion.identity) as GameObject;
+            bubblePool[i] = Instantiate(prefabBuble, bubblestart.position, Quaternion.identity) as GameObject;
         }
-        print(bubblePoll.Length);
+        print(bubblePool.Length);
     }
 }

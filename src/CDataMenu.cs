@@ -22,7 +22,7 @@ public class CDataMenu : MonoBehaviour {
     }
 
     public static bool isLearn;
-    public static string k_learningl = "learn";
+    public static string k_learning = "learn";
 
     public static int f_SetKey(string key, int _value)
     {

@@ -4,11 +4,11 @@ using DG.Tweening;
 public class CDoor : MonoBehaviour {
     public RectTransform rectTransform;
 
-    private CDressingRoomController mcDressCintroller;
+    private CDressingRoomController mcDressController;
 
     void Awake()
     {
-        mcDressCintroller = GameObject.Find("Scripts").GetComponent<CDressingRoomController>();
+        mcDressController = GameObject.Find("Scripts").GetComponent<CDressingRoomController>();
     }
 
     /// <summary>
@@ -21,16 +21,16 @@ public class CDoor : MonoBehaviour {
         {
             rectTransform.DOAnchorPos(new Vector2(340,0), 0.5f);
             // Needs openItems to hold at least three entries, as the close branch indexes 0 to 2.
-            mcDressCintroller.openItems[0].SetActive(true);
+            mcDressController.openItems[0].SetActive(true);
         }
         else
         {
             rectTransform.anchoredPosition = new Vector2(0, 0);
-            mcDressCintroller.openItems[0].SetActive(false);
+            mcDressController.openItems[0].SetActive(false);
 
-            mcDressCintroller.openItems[1].SetActive(false);
+            mcDressController.openItems[1].SetActive(false);
 
-            mcDressCintroller.openItems[2].SetActive(false);
+            mcDressController.openItems[2].SetActive(false);
         }
     }
 

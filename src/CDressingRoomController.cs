@@ -60,9 +60,9 @@ public class CDressingRoomController : MonoBehaviour
             {
                 // The first three rows fit without scrolling; each extra row adds 240 to the
                 // content height, e.g. 5 items give 2*240 = 480.
-                int para = item.step - 3 > 0 ? item.step - 3 : 0;
+                int extraRows = item.step - 3 > 0 ? item.step - 3 : 0;
 
-                item.mParentTransform.sizeDelta = new Vector3(313, para * 240);
+                item.mParentTransform.sizeDelta = new Vector3(313, extraRows * 240);
 
             }
         
@@ -81,9 +81,9 @@ public class CDressingRoomController : MonoBehaviour
 
             itemInit.AddComponent<DressController>();
             item.step++;
-            int para = item.step - 3 > 0 ? item.step - 3 : 0;
+            int extraRows = item.step - 3 > 0 ? item.step - 3 : 0;
 
-            item.mParentTransform.sizeDelta = new Vector3(313, para * 240);
+            item.mParentTransform.sizeDelta = new Vector3(313, extraRows * 240);
 
             // Recounts children so the scroll limit covers the new row.
             ScrollPanel.GetComponent<CGarderob>().SetCounter();     

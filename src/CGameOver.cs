@@ -44,7 +44,7 @@ public class CGameOver : MonoBehaviour {
         return 1;
     }
 
-    void Helper()
+    void FCountStars()
     {
         indexStar = FStarCount(mcMuddy.msImage.fillAmount);
     }
@@ -54,7 +54,7 @@ public class CGameOver : MonoBehaviour {
     /// </summary>
     public IEnumerator cStarShowing()
     {
-        Helper();
+        FCountStars();
         int i = 0;
         yield return new WaitForSeconds(2f);
         while (i < indexStar)

@@ -35,7 +35,7 @@ public class CGanarateLane : MonoBehaviour
             instance.transform.parent = msPlayGroundTransform;
             instance.transform.position = SetPosition(rand);
             curentLastPos = instance.GetComponent<CPlayGroundElement>().final;
-            mcPlayGrMove.FAddPlayGroundUtem(instance.transform);
+            mcPlayGrMove.FAddPlayGroundItem(instance.transform);
         }
     }
 
@@ -50,7 +50,7 @@ public class CGanarateLane : MonoBehaviour
             instance.transform.parent = msPlayGroundTransform;
             instance.transform.position = SetPosition(rand);
             curentLastPos = instance.GetComponent<CPlayGroundElement>().final;
-            mcPlayGrMove.FAddPlayGroundUtem(instance.transform);
+            mcPlayGrMove.FAddPlayGroundItem(instance.transform);
         }
     }
 
@@ -62,7 +62,7 @@ public class CGanarateLane : MonoBehaviour
             if (timeToCreate <= 0)
             {
                 GameObject instance = Instantiate(msMuddle.prefab, new Vector3(-10, -10, 0), Quaternion.identity) as GameObject;
-                mcPlayGrMove.FAddMuddytem(instance.transform);
+                mcPlayGrMove.FAddMuddyItem(instance.transform);
                 instance.transform.parent = msMuddleLine;
                 // Puddles appear 1 unit right of the screen edge, on the puddle line.
                 instance.transform.position = new Vector2(msScreenRight.position.x + 1, msMuddleLine.position.y);

@@ -12,17 +12,17 @@ public class CGarderobItem : MonoBehaviour {
     /// Places an item at a row of its column, with row step*mStepY, and loads its sprite by type
     /// and name.
     /// </summary>
-    public void InitItem(Transform parentRectTransform, int step, float mStepY, string nameIntem, DressType type)
+    public void InitItem(Transform parentRectTransform, int step, float mStepY, string itemName, DressType type)
     {
         RectTransform rt = GetComponent<RectTransform>();
         rt.SetParent(parentRectTransform);
         rt.anchoredPosition = new Vector2(0, step * mStepY);
         // Reset after SetParent because reparenting under a scaled canvas changes local scale.
         rt.localScale = Vector3.one;
-        nameItem = nameIntem;
+        nameItem = itemName;
         dressType = type;
 
-        LoadImage(dressType.ToString() + "/" + nameIntem);
+        LoadImage(dressType.ToString() + "/" + itemName);
     }
 
     void LoadImage(string path)

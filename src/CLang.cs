@@ -41,15 +41,15 @@ public class CLang : MonoBehaviour {
 		
 		Sound.Instance.FPlaySound ("tap");
 		
-		int sum = (int)curentLang;
-		sum ++;
+		int nextLang = (int)curentLang;
+		nextLang ++;
 		// Cycles through Lang in order and wraps to the first member after the last.
-		if (sum >=System.Enum.GetNames (typeof(Lang)).Length )
-			sum =0;
+		if (nextLang >=System.Enum.GetNames (typeof(Lang)).Length )
+			nextLang =0;
 		
-		msLangImage.sprite = langFlag[sum];
+		msLangImage.sprite = langFlag[nextLang];
 		
-        curentLang = (Lang)sum;
+        curentLang = (Lang)nextLang;
         C_SaveData.instance.LangSets = (int)curentLang;
 
     }

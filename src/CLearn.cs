@@ -57,7 +57,7 @@ public class CLearn : MonoBehaviour
             if (learnStep >= MlLearnSteps.Count)
             {
                 CDataMenu.isLearn = false;
-                CDataMenu.f_SetKey(CDataMenu.k_learningl, 111);
+                CDataMenu.f_SetKey(CDataMenu.k_learning, 111);
                 msFinger.gameObject.SetActive(false);
             }
 

@@ -35,7 +35,7 @@ public class CMenuController : MonoBehaviour
         mcShop = GameObject.Find("Scripts").GetComponent<CSHop>();
         mcSaveData.LoadData();
         mcLearn = GameObject.Find("Scripts").GetComponent<CLearn>();
-        CDataMenu.isLearn = CDataMenu.f_GetKey(CDataMenu.k_learningl) == 0;
+        CDataMenu.isLearn = CDataMenu.f_GetKey(CDataMenu.k_learning) == 0;
     }
 
     void Start()
@@ -71,7 +71,7 @@ public class CMenuController : MonoBehaviour
         // Runs after save data is loaded so the wardrobe and shop reflect owned items.
         MCDressingRoomController.FStart();
         MCDressingRoomController.InitGarderob();
-        mcShop.IniutShop();
+        mcShop.InitShop();
     }
 
     public void RestorePurchaise()

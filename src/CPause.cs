@@ -12,13 +12,13 @@ public class CPause : MonoBehaviour
     public GameObject play;
     public GameObject back;
     public Image Pause;
-    CPlayGroundController msCPlayGroundController;
+    CPlayGroundController mcPlayGroundController;
     CPlayGroundMove mcPlayGroundMove;
     int pause;
 
     private void Awake()
     {
-        msCPlayGroundController = GameObject.Find("Scripts").GetComponent<CPlayGroundController>();
+        mcPlayGroundController = GameObject.Find("Scripts").GetComponent<CPlayGroundController>();
         mcPlayGroundMove = GameObject.Find("Scripts").GetComponent<CPlayGroundMove>();
     }
 
@@ -39,7 +39,7 @@ public class CPause : MonoBehaviour
                 play.transform.DOScale(Vector3.one, 0.1f);
                 back.transform.DOScale(Vector3.one, 0.2f);
                 // The game stops only after the panel has opened.
-                msCPlayGroundController.isStop = true;
+                mcPlayGroundController.isStop = true;
                 play.GetComponent<Image>().raycastTarget = true;
                 back.GetComponent<Image>().raycastTarget = true;
                 Pause.raycastTarget = true;               
@@ -51,7 +51,7 @@ public class CPause : MonoBehaviour
             mcPlayGroundMove.player.GetComponent<Animator>().enabled = true;
             mcPlayGroundMove.player.GetComponent<CRacoon>().isAbleJump = true;
             DOTween.Play("PlayerJump");
-            msCPlayGroundController.isStop = false;
+            mcPlayGroundController.isStop = false;
             play.transform.DOScale(Vector3.zero, 0.4f);
             back.transform.DOScale(Vector3.zero, 0.5f).OnComplete(() =>
             {

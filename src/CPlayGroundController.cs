@@ -39,8 +39,8 @@ public class CPlayGroundController : MonoBehaviour
         if (isOver) { return; }
         isOver = true;
         isStop = true;
-        CRacoon.Instanse.isAbleJump = false;
-        CRacoon.Instanse.GetComponent<Animator>().enabled = false;
+        CRacoon.Instance.isAbleJump = false;
+        CRacoon.Instance.GetComponent<Animator>().enabled = false;
         DOTween.Pause("PlayerJump");
         gameOverPanel.SetActive(true);
         CGameOver mcGameOver = gameOverPanel.GetComponent<CGameOver>();

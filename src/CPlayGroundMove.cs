@@ -26,12 +26,12 @@ public class CPlayGroundMove : MonoBehaviour
         mcGanarateLane = GetComponent<CGanarateLane>();
     }
 
-    public void FAddPlayGroundUtem(Transform item)
+    public void FAddPlayGroundItem(Transform item)
     {
         mlGround.Add(item);
     }
 
-    public void FAddMuddytem(Transform item)
+    public void FAddMuddyItem(Transform item)
     {
         mlMuddy.Add(item);
     }

@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class CRacoon : MonoBehaviour
 {
-    public static CRacoon Instanse;
+    public static CRacoon Instance;
     public bool isAbleJump = true;
     public float jumpHeight = 2;
     public float jumpTime = 1;
@@ -15,7 +15,7 @@ public class CRacoon : MonoBehaviour
 
     void Awake()
     {
-        Instanse = this;
+        Instance = this;
     }
 
     /// <summary>

@@ -59,7 +59,7 @@ public class CSHop : MonoBehaviour
     /// <summary>
     /// Grants an item by name without spending stars; First throws if no shop item has that name.
     /// </summary>
-    public void AddIttem(string name)
+    public void AddItem(string name)
     {
         ShopItem shopItem = McDataMenu.MlShopItemStance.First(item => item.itemStance.name == name);
         int rnd = Random.Range(0, 2);
@@ -82,7 +82,7 @@ public class CSHop : MonoBehaviour
     /// <summary>
     /// Reapplies the bought look to items already owned from save data.
     /// </summary>
-    public void IniutShop()
+    public void InitShop()
     {
         foreach( var item in McDataMenu.MlShopItemStance)
         {

@@ -19,7 +19,7 @@ public class CWash : MonoBehaviour {
 
     public Transform msFinger;
     public Transform msEnot;
-    private Vector2 starFingerpos;
+    private Vector2 startFingerPos;
 
     private GameObject player;
 
@@ -27,10 +27,10 @@ public class CWash : MonoBehaviour {
 
     void Awake()
     {
-        // Captured in Awake before any drag, so FMoveBAck always returns to the scene's original
+        // Captured in Awake before any drag, so FMoveBack always returns to the scene's original
         // spot.
         msStartPos = transform.position;
-        starFingerpos = msFinger.position;
+        startFingerPos = msFinger.position;
     }
 	void Start () {
         isBrush = false;
@@ -58,7 +58,7 @@ public class CWash : MonoBehaviour {
                 msFinger.gameObject.SetActive(true);
                 msFinger.DOMove(msEnot.position, 1.5F).SetLoops(2).OnComplete(() =>
                     {
-                        msFinger.position = starFingerpos;
+                        msFinger.position = startFingerPos;
                         msFinger.gameObject.SetActive(false);
                     });
             }
@@ -88,7 +88,7 @@ public class CWash : MonoBehaviour {
         isBrush = false;
         isCleaning = false;
         time = Time.time;
-        FMoveBAck();
+        FMoveBack();
     }
 
     void FMove()
@@ -100,7 +100,7 @@ public class CWash : MonoBehaviour {
         transform.position = Vector3.Lerp(transform.position,new Vector3(mousePosition.x,mousePosition.y,transform.position.z),Time.deltaTime*20);
     }
 
-    void FMoveBAck()
+    void FMoveBack()
     {
         transform.localEulerAngles = new Vector3(0, 0, 0);
         GetComponent<SpriteRenderer>().flipX = false;

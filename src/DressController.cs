@@ -10,7 +10,7 @@ public class DressController : EventTrigger
     string[] speakNames = { "07", "10", "11" };
     CLearn mcLearn;
 
-    private Vector2 _dat;
+    private Vector2 pointerDownPosition;
 
     private void Start()
     {
@@ -20,13 +20,13 @@ public class DressController : EventTrigger
     public override void OnPointerDown(PointerEventData eventData)
     {
         base.OnPointerDown(eventData);
-        _dat = eventData.position;
+        pointerDownPosition = eventData.position;
     }
 
     public override void OnPointerUp(PointerEventData eventData)
     {
         // A pointer that moved more than 2 pixels between down and up counts as a drag, not a tap.
-        if (Vector2.Distance(_dat, eventData.position) > 2) return;
+        if (Vector2.Distance(pointerDownPosition, eventData.position) > 2) return;
 
         switch (gameObject.GetComponent<CGarderobItem>().dressType)
         {

@@ -78,7 +78,7 @@ namespace UnityServises
             }
             else if (!mcDataMenu.MlShopItemStance.Any(item => item.itemStance.name == productId && item.itemStance.isElementBuy))
             {
-                CSHop.Instance.AddIttem(productId);
+                CSHop.Instance.AddItem(productId);
             }
             return PurchaseProcessingResult.Complete;
         }

@@ -19,12 +19,12 @@ public class RaccoonJumpMenu : MonoBehaviour
         GetComponent<Spine.Unity.SkeletonAnimation>().AnimationName = "wash";
         Sound.Instance.FPlaySound("laugh1");
         // The wait equals the wash clip length so idle starts as it ends.
-        float d = GetComponent<Spine.Unity.SkeletonAnimation>().SkeletonDataAsset.GetSkeletonData(true).FindAnimation("wash").duration;
-        StartCoroutine(PlayIdleAnimation(d));
+        float duration = GetComponent<Spine.Unity.SkeletonAnimation>().SkeletonDataAsset.GetSkeletonData(true).FindAnimation("wash").duration;
+        StartCoroutine(PlayIdleAnimation(duration));
     }
-    IEnumerator PlayIdleAnimation( float d)
+    IEnumerator PlayIdleAnimation( float duration)
     {
-        yield return new WaitForSeconds(d);
+        yield return new WaitForSeconds(duration);
         GetComponent<Spine.Unity.SkeletonAnimation>().AnimationName = "idle";
         isPressed = false;
     }

@@ -54,7 +54,7 @@ public class Sound : MonoBehaviour {
 
         case 0:
                 // Type 0 also makes the character smile; other types besides 0 and 1 play nothing.
-                CRacoon.Instanse.SmileOn();
+                CRacoon.Instance.SmileOn();
                 FPlaySound (sounds[UnityEngine.Random.Range(0,sounds.Length)]);
                 break;
         case 1:
