@@ -85,8 +85,8 @@ public class AdroutTracking : MonoBehaviour
     }
 
     /// <summary>
-    /// Maps the OS string to a platform name; a string holding both "iPhone" and none of the later
-    /// words still ends up "Unknown" because the second if chain overwrites it.
+    /// Maps the OS string to a platform name; iPhone, Mac and Apple give "Apple", and a string with
+    /// none of the names gives "Unknown".
     /// </summary>
     private string GetPlatform()
     {

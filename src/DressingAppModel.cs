@@ -10,7 +10,7 @@ public class DressingAppModel : MonoBehaviour {
     /// <summary>
     /// Entries stay null until chosen; PlayerCrossWear skips null slots.
     /// </summary>
-    public static string[] clothesNames = new string[3];//0 - cap, 1 - mask, 2 - hlach
+    public static string[] clothesNames = new string[3];//0 - hair, 1 - dress, 2 - boots
     public static Dictionary<string, int> clothesCrossDictionary;
 
     void Awake() {

@@ -3,7 +3,7 @@ using UnityEngine;
 public class PlayerCrossWear : MonoBehaviour
 {
 
-    public GameObject[] BodyParts;//0 колпак, 1 хирургическая маска, 2 халат, 3 передник
+    public GameObject[] BodyParts;//0 hair, 1 dress, 2 left boot, 3 right boot
 
     void Start()
     {
@@ -23,13 +23,13 @@ public class PlayerCrossWear : MonoBehaviour
             {
                 switch (i)
                 {
-                    case 0://Кпак
+                    case 0://Hair
                         ChangeCrossHelp(BodyParts[0], 0);
                         break;
-                    case 1://Хирургическая маска
+                    case 1://Dress
                         ChangeCrossHelp(BodyParts[1], 1);
                         break;
-                    case 2://Халат
+                    case 2://Boots
                         ChangeCrossHelp( BodyParts[2], 2);
                         ChangeCrossHelp(BodyParts[3], 2);
                         break;
